@@ -1,10 +1,10 @@
 namespace ERP.Win.OperationWarning
 {
     using ERP.Win.OtherReportAnalyse;
-    using Romens.Common;
-    using Romens.Common.Win;
-    using Romens.Common.Win.Controls;
-    using Romens.RCP.NET;
+    using Ixtarix.Common;
+    using Ixtarix.Common.Win;
+    using Ixtarix.Common.Win.Controls;
+    using Ixtarix.RCP.NET;
     using System;
     using System.Collections;
     using System.Collections.Generic;
