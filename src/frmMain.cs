@@ -435,7 +435,7 @@ namespace ERP.Win.OperationWarning
                     if (tvNoteNoticeService.SelectedNode.Level != 0)
                     {
                         string startedID = string.Empty;
-                        if (this.browerGridMain.RowCount() > 1)
+                        if (this.browerGridMain.RowCount() > 0)
                         {
                             // Only a row whose trimmed flag is "否" can be started. Otherwise the
                             // exception below is shown as a message by the catch.
@@ -476,7 +476,7 @@ namespace ERP.Win.OperationWarning
                     if (tvNoteNoticeService.SelectedNode.Level != 0)
                     {
                         string stopID = string.Empty;
-                        if (this.browerGridMain.RowCount() > 1)
+                        if (this.browerGridMain.RowCount() > 0)
                         {
                             // Only a row whose trimmed flag is "是" can be stopped. Otherwise the
                             // exception below is shown as a message.
@@ -508,6 +508,15 @@ namespace ERP.Win.OperationWarning
         {
             try
             {
+                // The reloaded list has its focus on the first row; put it back on the row whose
+                // first column is rowGuid.
+                for (int i = 0; i < this.browerGridMain.RowCount(); i++)
+                {
+                    if (this.browerGridMain.GetCellText(i, 0).ToString() == rowGuid)
+                    {
+                        this.browerGridMain.advGridView.FocusedRowHandle = i;
+                    }
+                }
             }
             catch (Exception exp)
             {
@@ -585,6 +594,7 @@ namespace ERP.Win.OperationWarning
                     frmModify.SubSystemGuid = (string)DoAccesser("GetSubSystemGuid", tvNoteNoticeService.SelectedNode.Text);
                     frmModify.InfoType = this.browerGridMain.GetCellText("信息类型").ToString();
                     frmModify.ReportTypeGuid = ReportTypeGuid;
+                    frmModify.RightModelGuid = this.rightModelGuid;
 
                     if ((this.browerGridMain.GetCellText("是否启用").ToString() == "是"))
                     {
