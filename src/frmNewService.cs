@@ -1442,9 +1442,9 @@ namespace ERP.Win.OperationWarning
                     }
                     return false;
                 }
-                // The "!= 浏览" part cannot change the result, since the first part already requires
-                // "新增" or "复制".
-                if (((this.formStatus == "新增") || (this.formStatus == "复制")) && (this.formStatus != "浏览"))
+                // A service begun with this dialog's own 新增 reads as "浏览" (see MethNew), and is
+                // checked as a new one.
+                if (((this.formStatus == "新增") || (this.formStatus == "复制")) || (this.formStatus == "浏览"))
                 {
                     Hashtable param = new Hashtable();
                     param.Add("subSystemGuid".ToUpper(), this.subSystemGuid);
@@ -1633,8 +1633,9 @@ namespace ERP.Win.OperationWarning
                     }
                 }
                 // For a new service, conditions exist only if Find was used. If it was not, the
-                // SMSAlarmCondition table stays as the service returned it.
-                if ((this.dsDataBaseClone != null) && (this.formStatus == "新增"))
+                // SMSAlarmCondition table stays as the service returned it. A service begun with
+                // this dialog's own 新增 reads as "浏览" (see MethNew).
+                if ((this.dsDataBaseClone != null) && ((this.formStatus == "新增") || (this.formStatus == "浏览")))
                 {
                     for (int j = 0; j < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows.Count; j++)
                     {

@@ -113,10 +113,18 @@ namespace Tests
                 if (!form.Modal) continue;
                 handled.Add(form);
                 Watch();
-                if (expected.Count > 0 && expected.Peek().Key == form.GetType())
-                    expected.Dequeue().Value(form);
-                else
-                    form.Close();
+                try
+                {
+                    if (expected.Count > 0 && expected.Peek().Key == form.GetType())
+                        expected.Dequeue().Value(form);
+                    else
+                        Messages.Add("unexpected window: " + form.Text);
+                }
+                catch (Exception exp)
+                {
+                    Messages.Add("failed in " + form.Text + ": " + exp.Message);
+                }
+                if (form.DialogResult == DialogResult.None) form.Close();
                 return;
             }
         }
