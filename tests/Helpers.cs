@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -98,7 +99,7 @@ namespace Tests
 
         private static void Tick()
         {
-            foreach (Form form in new List<Form>(Application.OpenForms.Count == 0 ? new Form[0] : Forms()))
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
             {
                 if (!form.Visible || handled.Contains(form)) continue;
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -127,11 +128,6 @@ namespace Tests
                 if (form.DialogResult == DialogResult.None) form.Close();
                 return;
             }
-        }
-
-        private static IEnumerable<Form> Forms()
-        {
-            foreach (Form form in Application.OpenForms) yield return form;
         }
 
         public static T Get<T>(object owner, string field)
