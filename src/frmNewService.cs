@@ -968,8 +968,9 @@ namespace ERP.Win.OperationWarning
         }
 
         /// <summary>
-        /// After confirmation, restores the guid saved by MethLoad, drops any copy data, and
-        /// reloads. When the form status is "新增" or "浏览", it is kept as it is.
+        /// After confirmation, restores the guid saved by MethLoad, drops any copy data and any
+        /// report picked with Find, and reloads. When the form status is "新增" or "浏览", it is
+        /// kept as it is.
         /// </summary>
         private void MethCancel()
         {
@@ -980,6 +981,7 @@ namespace ERP.Win.OperationWarning
                     this.toolNew.Enabled = true;
                     this.toolCopy.Enabled = true;
                     this.serviceGuid = this.serviceGuidCopy;
+                    this.dsDataBaseClone = null;
                     if ((this.formStatus == "复制") || (this.formStatus == "修改"))
                     {
                         this.dsDataBaseCopy = null;
@@ -1391,6 +1393,9 @@ namespace ERP.Win.OperationWarning
                         // After a save, formStatus becomes "保存". MethNew treats that value like
                         // browse mode when it re-enables the controls.
                         this.formStatus = "保存";
+                        // The saved service is loaded again, so that the grids no longer edit
+                        // dsDataBaseClone or dsDataBaseCopy, which a later save would not send.
+                        this.InitializeDsDataBase();
                         // The saved values are cached in fields so that MethCancel/MethLoad can
                         // show them again later.
                         this.serviceName = this.rmtxtServiceName.Text;

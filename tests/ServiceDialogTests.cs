@@ -168,6 +168,9 @@ namespace Tests
                 Find(dialog, "XS01");
                 Values(dialog, "昨天");
                 Ui.Click(dialog, "toolSave");
+                Ui.Click(dialog, "toolModify");
+                Values(dialog, "前天");
+                Ui.Click(dialog, "toolSave");
                 Ui.Click(dialog, "toolExit");
             });
             Ui.Click(main, "toolModify");
@@ -175,7 +178,7 @@ namespace Tests
             DataSet stored = Stored(Sales, "XS002");
             Assert.Equal("销售日报表", stored.Tables["SMSServices"].Rows[0]["ComponentName"]);
             Assert.Equal(new[] { "日期" }, Column(stored, "SMSAlarmCondition", "ParamName"));
-            Assert.Equal(new[] { "昨天" }, Column(stored, "SMSAlarmCondition", "ParamValue"));
+            Assert.Equal(new[] { "前天" }, Column(stored, "SMSAlarmCondition", "ParamValue"));
         }
 
         [Fact]
@@ -209,13 +212,17 @@ namespace Tests
                 Field(dialog, "rmtxtServiceCode").Text = "XS009";
                 Field(dialog, "rmtxtServiceName").Text = "低库存提醒副本";
                 Ui.Click(dialog, "toolSave");
+                Ui.Click(dialog, "toolModify");
+                Values(dialog, "二号库", "99");
+                Ui.Click(dialog, "toolSave");
                 Ui.Click(dialog, "toolExit");
             });
             DoubleClickGrid();
             Assert.Empty(Ui.Messages);
             Assert.Equal(new[] { "XS001", "XS002", "XS003", "XS009" }, Codes());
             DataSet first = Stored(Sales, "XS002"), copy = Stored(Sales, "XS009");
-            Assert.Equal(Column(first, "SMSAlarmCondition", "ParamValue"), Column(copy, "SMSAlarmCondition", "ParamValue"));
+            Assert.Equal(new[] { "5", "二号库" }, Column(first, "SMSAlarmCondition", "ParamValue"));
+            Assert.Equal(new[] { "99", "二号库" }, Column(copy, "SMSAlarmCondition", "ParamValue"));
             Assert.Equal(Column(first, "SMSAccepter", "Name"), Column(copy, "SMSAccepter", "Name"));
             Assert.Equal(2, Column(first, "SMSAlarmCondition", "Guid").Length);
             Assert.Empty(Column(first, "SMSAlarmCondition", "Guid").Intersect(Column(copy, "SMSAlarmCondition", "Guid")));
@@ -232,8 +239,11 @@ namespace Tests
             {
                 Ui.Click(dialog, "toolModify");
                 Field(dialog, "rmtxtServiceName").Text = "不要了";
+                Find(dialog, "XS01");
                 Ui.Click(dialog, "toolCancle");
                 Assert.Equal("低库存提醒", Field(dialog, "rmtxtServiceName").Text);
+                Ui.Click(dialog, "toolModify");
+                Ui.Click(dialog, "toolSave");
                 Ui.Click(dialog, "toolNew");
                 Assert.Equal("", Field(dialog, "rmtxtServiceName").Text);
                 Assert.Equal(0, Conditions(dialog).Rows.Count);
@@ -249,6 +259,7 @@ namespace Tests
             DoubleClickGrid();
             Assert.Equal(new[] { "确认要放弃?", "服务代码重复，请重新输入" }, Ui.Messages);
             Assert.Equal("低库存提醒", Stored(Sales, "XS002").Tables["SMSServices"].Rows[0]["Name"]);
+            Assert.Equal(new[] { "5", "二号库" }, Column(Stored(Sales, "XS002"), "SMSAlarmCondition", "ParamValue"));
             Assert.Equal(new[] { "今天" }, Column(Stored(Sales, "XS010"), "SMSAlarmCondition", "ParamValue"));
         }
 

@@ -33,7 +33,9 @@ namespace Ixtarix.Common.Win
         public emMessageResult ShowMessage(string text, emMessageButton button, emMessageType type)
         {
             MessageBoxIcon icon = type == emMessageType.Warning ? MessageBoxIcon.Warning : MessageBoxIcon.Question;
-            return Answer(MessageBox.Show(this, text, "系统提示", Buttons(button), icon));
+            // A question with an OK button may also be declined.
+            MessageBoxButtons buttons = type == emMessageType.Question && button == emMessageButton.Ok ? MessageBoxButtons.OKCancel : Buttons(button);
+            return Answer(MessageBox.Show(this, text, "系统提示", buttons, icon));
         }
 
         /// <summary>
