@@ -1396,12 +1396,14 @@ namespace ERP.Win.OperationWarning
                         // The saved service is loaded again, so that the grids no longer edit
                         // dsDataBaseClone or dsDataBaseCopy, which a later save would not send.
                         this.InitializeDsDataBase();
-                        // The saved values are cached in fields so that MethCancel/MethLoad can
-                        // show them again later.
+                        // The saved values and guid are cached in fields so that MethCancel/MethLoad
+                        // can show them again later.
                         this.serviceName = this.rmtxtServiceName.Text;
                         this.serviceCode = this.rmtxtServiceCode.Text;
                         this.componentName = this.rmtxtComponentName.Text;
                         this.infoType = this.cboInfoType.Text;
+                        this.isStart = this.chkStart.Checked;
+                        this.serviceGuidCopy = this.serviceGuid;
                     }
                 }
                 catch (Exception exception)

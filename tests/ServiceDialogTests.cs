@@ -211,14 +211,18 @@ namespace Tests
                 Assert.Equal("", Field(dialog, "rmtxtServiceCode").Text);
                 Field(dialog, "rmtxtServiceCode").Text = "XS009";
                 Field(dialog, "rmtxtServiceName").Text = "低库存提醒副本";
+                Ui.Get<CheckBox>(dialog, "chkStart").Checked = true;
                 Ui.Click(dialog, "toolSave");
+                Ui.Click(dialog, "toolModify");
+                Ui.Click(dialog, "toolCancle");
+                Assert.True(Ui.Get<CheckBox>(dialog, "chkStart").Checked);
                 Ui.Click(dialog, "toolModify");
                 Values(dialog, "二号库", "99");
                 Ui.Click(dialog, "toolSave");
                 Ui.Click(dialog, "toolExit");
             });
             DoubleClickGrid();
-            Assert.Empty(Ui.Messages);
+            Assert.Equal(new[] { "确认要放弃?" }, Ui.Messages);
             Assert.Equal(new[] { "XS001", "XS002", "XS003", "XS009" }, Codes());
             DataSet first = Stored(Sales, "XS002"), copy = Stored(Sales, "XS009");
             Assert.Equal(new[] { "5", "二号库" }, Column(first, "SMSAlarmCondition", "ParamValue"));
@@ -228,6 +232,7 @@ namespace Tests
             Assert.Empty(Column(first, "SMSAlarmCondition", "Guid").Intersect(Column(copy, "SMSAlarmCondition", "Guid")));
             Assert.Empty(Column(first, "SMSAccepter", "Guid").Intersect(Column(copy, "SMSAccepter", "Guid")));
             Assert.Equal(new[] { "低库存提醒" }, Column(first, "SMSServices", "Name"));
+            Assert.Equal(new[] { "1" }, Column(copy, "SMSServices", "IsStart"));
         }
 
         [Fact]
