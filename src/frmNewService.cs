@@ -871,6 +871,7 @@ namespace ERP.Win.OperationWarning
                                 {
                                     row["ServiceGuid"] = this.serviceGuid;
                                 }
+                                row["IsGroup"] = (this.cboUserType.SelectedIndex == 0) ? 0 : 1;
                                 this.dsDataBaseCopy.Tables["SMSAccepter"].Rows.Add(row);
                             }
                             continue;
@@ -884,6 +885,7 @@ namespace ERP.Win.OperationWarning
                         {
                             row["ServiceGuid"] = this.serviceGuid;
                         }
+                        row["IsGroup"] = (this.cboUserType.SelectedIndex == 0) ? 0 : 1;
                         this.dsDataBaseCopy.Tables["SMSAccepter"].Rows.Add(row);
                     }
                 }
@@ -909,7 +911,7 @@ namespace ERP.Win.OperationWarning
                                     row["ServiceGuid"] = this.serviceGuid;
                                 }
                                 // IsGroup follows the user source combo: index 0 gives 0, and any
-                                // other index gives 1. In copy mode this column is not set.
+                                // other index gives 1.
                                 if (this.cboUserType.SelectedIndex == 0)
                                 {
                                     row["IsGroup"] = 0;
@@ -1325,14 +1327,13 @@ namespace ERP.Win.OperationWarning
         }
 
         /// <summary>
-        /// The count check reads dsDataBase even in copy mode, where the grid is bound to
-        /// dsDataBaseCopy.
+        /// The count check reads dsDataBaseCopy in copy mode, where the grid is bound to it.
         /// </summary>
         private void MethRemoveAll()
         {
             try
             {
-                if (this.dsDataBase.Tables["SMSAccepter"].Rows.Count > 0)
+                if (((this.formStatus == "复制") ? this.dsDataBaseCopy : this.dsDataBase).Tables["SMSAccepter"].Rows.Count > 0)
                 {
                     this.RemoveAllSelectRow();
                 }
@@ -1354,9 +1355,9 @@ namespace ERP.Win.OperationWarning
             {
                 try
                 {
-                    // SaveDataBase runs before EndCurrentEdit. A parameter value still being
-                    // edited in the grid is committed to the bound table only when EndCurrentEdit
-                    // is called.
+                    // A parameter value still being edited in the grid is committed first, so that
+                    // SaveDataBase copies it when the grid shows dsDataBaseClone or dsDataBaseCopy.
+                    this.dgvCondition.EndEdit();
                     this.SaveDataBase();
                     // The binding context is keyed by the current DataSource, which may be a table
                     // in dsDataBase, dsDataBaseClone or dsDataBaseCopy.
@@ -1628,9 +1629,13 @@ namespace ERP.Win.OperationWarning
                         }
                     }
                     // MethCopy already gave the receiver rows new Guids and the new ServiceGuid,
-                    // so here they are only copied.
+                    // so here they are only copied. A receiver removed during the copy is skipped.
                     for (int j = 0; j < this.dsDataBaseCopy.Tables["SMSAccepter"].Rows.Count; j++)
                     {
+                        if (this.dsDataBaseCopy.Tables["SMSAccepter"].Rows[j].RowState == DataRowState.Deleted)
+                        {
+                            continue;
+                        }
                         DataRow row2 = this.dsDataBase.Tables["SMSAccepter"].NewRow();
                         for (int k = 0; k < this.dsDataBaseCopy.Tables["SMSAccepter"].Columns.Count; k++)
                         {
@@ -1659,10 +1664,10 @@ namespace ERP.Win.OperationWarning
                 // report are then added in its place.
                 if (((this.formStatus == "浏览修改") || (this.formStatus == "修改")) && (this.dsDataBaseClone != null))
                 {
-                    // Delete() on rows loaded from the service only marks them, so enumerating the
-                    // collection here stays valid. A row that was itself added and not yet
-                    // accepted would instead be removed from the collection during the loop.
-                    foreach (DataRow row4 in this.dsDataBase.Tables["SMSAlarmCondition"].Rows)
+                    // The rows are enumerated through Select(), which leaves out rows already
+                    // deleted, because Delete() removes a row that was added and not yet accepted
+                    // from the collection itself.
+                    foreach (DataRow row4 in this.dsDataBase.Tables["SMSAlarmCondition"].Select())
                     {
                         row4.Delete();
                     }

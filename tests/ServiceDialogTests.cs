@@ -236,6 +236,39 @@ namespace Tests
         }
 
         [Fact]
+        public void CopyStoresItsOwnReceiversAndAValueStillBeingTyped()
+        {
+            Open();
+            Pick("销售管理", "XS002");
+            Ui.Expect<frmNewService>(dialog =>
+            {
+                Ui.Click(dialog, "toolCopy");
+                Field(dialog, "rmtxtServiceCode").Text = "XS011";
+                Field(dialog, "rmtxtServiceName").Text = "低库存组提醒";
+                Ui.Get<ComboBox>(dialog, "cboUserType").SelectedIndex = 1;
+                Receivers(dialog, "btnAdd", "采购组");
+                BrowGrid chosen = Ui.Get<BrowGrid>(dialog, "browerGridSelectUser");
+                chosen.ClearAll();
+                chosen.DataGrid.Rows[0].Selected = true;
+                Ui.Click(dialog, "btnRemove");
+                Tab(dialog, 0);
+                DataGridView grid = Conditions(dialog);
+                grid.CurrentCell = grid.Rows[1].Cells["ParamValue"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "7";
+                Ui.Click(dialog, "toolSave");
+                Ui.Click(dialog, "toolExit");
+            });
+            DoubleClickGrid();
+            Assert.Empty(Ui.Messages);
+            DataSet copy = Stored(Sales, "XS011");
+            Assert.Equal(new[] { "采购组" }, Column(copy, "SMSAccepter", "Name"));
+            Assert.Equal(new[] { "1" }, Column(copy, "SMSAccepter", "IsGroup"));
+            Assert.Equal(new[] { "7", "二号库" }, Column(copy, "SMSAlarmCondition", "ParamValue"));
+            Assert.Equal(new[] { "李四" }, Column(Stored(Sales, "XS002"), "SMSAccepter", "Name"));
+        }
+
+        [Fact]
         public void CancelGoesBackToTheViewedServiceAndNewStartsABlankOne()
         {
             Open();
