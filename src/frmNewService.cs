@@ -203,22 +203,22 @@ namespace ERP.Win.OperationWarning
         /// </summary>
         private object DoAccesser(string methodName, string param)
         {
-            object obj2 = this.accesser.DoPostBack("SysSet_OperationWarning", PublicString.UserGuid, methodName, new object[] { param });
+            object obj = this.accesser.DoPostBack("SysSet_OperationWarning", PublicString.UserGuid, methodName, param);
             if (this.accesser.HasError)
             {
                 throw this.accesser.Error;
             }
-            return obj2;
+            return obj;
         }
 
         private object DoAccesser(string methodName, Hashtable param)
         {
-            object obj2 = this.accesser.DoPostBack("SysSet_OperationWarning", PublicString.UserGuid, methodName, new object[] { param });
+            object obj = this.accesser.DoPostBack("SysSet_OperationWarning", PublicString.UserGuid, methodName, param);
             if (this.accesser.HasError)
             {
                 throw this.accesser.Error;
             }
-            return obj2;
+            return obj;
         }
 
         private void frmNew_Load(object sender, EventArgs e)
@@ -228,34 +228,33 @@ namespace ERP.Win.OperationWarning
         }
 
         /// <summary>
-        /// Returns true when no non-deleted receiver row has this UserGuid. This means true is "not
-        /// a duplicate", despite the name. In copy mode it checks dsDataBaseCopy, because that is
-        /// what the receiver grid shows then.
+        /// Returns true when no non-deleted receiver row has this UserGuid. In copy mode it checks
+        /// dsDataBaseCopy, because that is what the receiver grid shows then.
         /// </summary>
-        private bool HasSameUser(string guid)
+        private bool IsNewReceiver(string guid)
         {
             try
             {
-                bool flag = true;
+                bool isNew = true;
                 if (this.formStatus == "复制")
                 {
                     foreach (DataRow row in this.dsDataBaseCopy.Tables["SMSAccepter"].Rows)
                     {
                         if ((row.RowState != DataRowState.Deleted) && (row["UserGuid"].ToString() == guid))
                         {
-                            flag = false;
+                            isNew = false;
                         }
                     }
-                    return flag;
+                    return isNew;
                 }
-                foreach (DataRow row2 in this.dsDataBase.Tables["SMSAccepter"].Rows)
+                foreach (DataRow row in this.dsDataBase.Tables["SMSAccepter"].Rows)
                 {
-                    if ((row2.RowState != DataRowState.Deleted) && (row2["UserGuid"].ToString() == guid))
+                    if ((row.RowState != DataRowState.Deleted) && (row["UserGuid"].ToString() == guid))
                     {
-                        flag = false;
+                        isNew = false;
                     }
                 }
-                return flag;
+                return isNew;
             }
             catch (Exception exception)
             {
@@ -812,17 +811,17 @@ namespace ERP.Win.OperationWarning
                 if (table != null)
                 {
                     int count = table.Columns.Count;
-                    string text = string.Empty;
-                    string s = string.Empty;
-                    string str3 = string.Empty;
+                    string caption = string.Empty;
+                    string number = string.Empty;
+                    string token = string.Empty;
                     this.lstvOptionalField.Items.Clear();
                     for (int i = 0; i < count; i++)
                     {
-                        text = table.Columns[i].Caption;
-                        str3 = "[" + text + "]";
-                        ListViewItem item = new ListViewItem(str3);
-                        s = Convert.ToString((int) (i + 1));
-                        item.SubItems.Add(s);
+                        caption = table.Columns[i].Caption;
+                        token = "[" + caption + "]";
+                        ListViewItem item = new ListViewItem(token);
+                        number = Convert.ToString(i + 1);
+                        item.SubItems.Add(number);
                         this.lstvOptionalField.Items.Add(item);
                     }
                 }
@@ -836,31 +835,31 @@ namespace ERP.Win.OperationWarning
         /// <summary>
         /// Adds the rows selected in the user grid as receivers. In copy mode they go into
         /// dsDataBaseCopy, otherwise into dsDataBase. A user already present (ignoring Deleted
-        /// rows) is skipped by HasSameUser.
+        /// rows) is skipped by IsNewReceiver.
         /// </summary>
         private void MethAdd()
         {
             try
             {
-                int[] numArray;
-                int num;
+                int[] selectedRows;
+                int i;
                 DataRow row;
                 if (this.formStatus == "复制")
                 {
-                    numArray = this.browerGridUser.SelectedRows();
-                    for (num = 0; num < numArray.Length; num++)
+                    selectedRows = this.browerGridUser.SelectedRows();
+                    for (i = 0; i < selectedRows.Length; i++)
                     {
                         row = this.dsDataBaseCopy.Tables["SMSAccepter"].NewRow();
                         row["Guid"] = Guid.NewGuid();
-                        row["UserGuid"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "GUID").ToString();
+                        row["UserGuid"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "GUID").ToString();
                         // When the receiver table is empty, the duplicate check is skipped. Two
                         // identical picks in one batch are still caught, because each row is added
                         // before the next one is checked.
                         if (this.dsDataBaseCopy.Tables["SMSAccepter"].Rows.Count > 0)
                         {
-                            if (this.HasSameUser(row["UserGuid"].ToString()))
+                            if (this.IsNewReceiver(row["UserGuid"].ToString()))
                             {
-                                row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "NAME").ToString();
+                                row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "NAME").ToString();
                                 // formStatus is "复制" inside this branch, so this test is never
                                 // true here and the "新增" assignment below does not run.
                                 if (this.formStatus == "新增")
@@ -876,7 +875,7 @@ namespace ERP.Win.OperationWarning
                             }
                             continue;
                         }
-                        row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "NAME").ToString();
+                        row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "NAME").ToString();
                         if (this.formStatus == "新增")
                         {
                             row["ServiceGuid"] = this.dsDataBase.Tables["SMSServices"].Rows[0]["Guid"].ToString();
@@ -891,17 +890,17 @@ namespace ERP.Win.OperationWarning
                 }
                 else
                 {
-                    numArray = this.browerGridUser.SelectedRows();
-                    for (num = 0; num < numArray.Length; num++)
+                    selectedRows = this.browerGridUser.SelectedRows();
+                    for (i = 0; i < selectedRows.Length; i++)
                     {
                         row = this.dsDataBase.Tables["SMSAccepter"].NewRow();
                         row["Guid"] = Guid.NewGuid();
-                        row["UserGuid"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "GUID").ToString();
+                        row["UserGuid"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "GUID").ToString();
                         if (this.dsDataBase.Tables["SMSAccepter"].Rows.Count > 0)
                         {
-                            if (this.HasSameUser(row["UserGuid"].ToString()))
+                            if (this.IsNewReceiver(row["UserGuid"].ToString()))
                             {
-                                row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "NAME").ToString();
+                                row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "NAME").ToString();
                                 if (this.formStatus == "新增")
                                 {
                                     row["ServiceGuid"] = this.dsDataBase.Tables["SMSServices"].Rows[0]["Guid"].ToString();
@@ -924,7 +923,7 @@ namespace ERP.Win.OperationWarning
                             }
                             continue;
                         }
-                        row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(numArray[num], "NAME").ToString();
+                        row["Name"] = this.browerGridUser.advGridView.GetRowCellValue(selectedRows[i], "NAME").ToString();
                         if (this.formStatus == "新增")
                         {
                             row["ServiceGuid"] = this.dsDataBase.Tables["SMSServices"].Rows[0]["Guid"].ToString();
@@ -1064,10 +1063,10 @@ namespace ERP.Win.OperationWarning
                 this.dsDataBase.Tables["SMSServices"].Rows.Add(row);
                 // The receivers are re-keyed right away. Their condition rows are re-keyed only in
                 // SaveDataBase, and only when no new report was picked.
-                foreach (DataRow row2 in this.dsDataBaseCopy.Tables["SMSAccepter"].Rows)
+                foreach (DataRow accepterRow in this.dsDataBaseCopy.Tables["SMSAccepter"].Rows)
                 {
-                    row2["Guid"] = Guid.NewGuid();
-                    row2["ServiceGuid"] = this.serviceGuid;
+                    accepterRow["Guid"] = Guid.NewGuid();
+                    accepterRow["ServiceGuid"] = this.serviceGuid;
                 }
                 this.dgvCondition.DataSource = this.dsDataBaseCopy.Tables["SMSAlarmCondition"];
                 this.browerGridSelectUser.BoundToDataSet(this.dsDataBaseCopy, "SMSAccepter");
@@ -1124,16 +1123,16 @@ namespace ERP.Win.OperationWarning
                         this.ht.Add("reportTypeGuid".ToUpper(), this.reportTypeGuid);
                         this.ht.Add("analyseReportCode".ToUpper(), this.analyseReportCode);
                         List<string> list = (List<string>) this.DoAccesser("GetParamName", this.ht);
-                        int num = 1;
-                        foreach (string str2 in list)
+                        int code = 1;
+                        foreach (string paramName in list)
                         {
                             DataRow row = this.dsDataBaseClone.Tables["SMSAlarmCondition"].NewRow();
                             row["Guid"] = Guid.NewGuid();
                             row["ServiceGuid"] = this.serviceGuid;
-                            row["ParamName"] = str2;
+                            row["ParamName"] = paramName;
                             // Code numbers the parameters from 1 in the order GetParamName returns
                             // them. For example, parameters A, B and C get codes 1, 2 and 3.
-                            row["Code"] = num++;
+                            row["Code"] = code++;
                             this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows.Add(row);
                         }
                         this.dgvCondition.DataSource = this.dsDataBaseClone.Tables["SMSAlarmCondition"];
@@ -1377,8 +1376,8 @@ namespace ERP.Win.OperationWarning
                             }
                         }
                     }
-                    bool flag = Convert.ToBoolean(this.DoAccesser("UpdateDataBase", param));
-                    if (flag)
+                    bool saved = Convert.ToBoolean(this.DoAccesser("UpdateDataBase", param));
+                    if (saved)
                     {
                         this.toolCancle.Enabled = false;
                         this.toolSave.Enabled = false;
@@ -1440,7 +1439,7 @@ namespace ERP.Win.OperationWarning
         {
             try
             {
-                bool flag = false;
+                bool hasSameCode = false;
                 if (this.rmtxtServiceCode.Text == string.Empty)
                 {
                     if (base.ShowMessage("服务代码不能为空，请输入服务代码", emMessageButton.Ok) == emMessageResult.Ok)
@@ -1457,9 +1456,8 @@ namespace ERP.Win.OperationWarning
                     Hashtable param = new Hashtable();
                     param.Add("subSystemGuid".ToUpper(), this.subSystemGuid);
                     param.Add("serviceCode".ToUpper(), this.rmtxtServiceCode.Text);
-                    object obj2 = this.DoAccesser("HasSameServiceCode", param);
-                    flag = Convert.ToBoolean(obj2);
-                    if (flag)
+                    hasSameCode = Convert.ToBoolean(this.DoAccesser("HasSameServiceCode", param));
+                    if (hasSameCode)
                     {
                         if (base.ShowMessage("服务代码重复，请重新输入", emMessageButton.Ok) == emMessageResult.Ok)
                         {
@@ -1471,13 +1469,12 @@ namespace ERP.Win.OperationWarning
                 }
                 if ((this.FormStatus == "浏览修改") || (this.FormStatus == "修改"))
                 {
-                    Hashtable hashtable2 = new Hashtable();
-                    hashtable2.Add("subSystemGuid".ToUpper(), this.subSystemGuid);
-                    hashtable2.Add("serviceCode".ToUpper(), this.rmtxtServiceCode.Text);
-                    hashtable2.Add("serviceGuid".ToUpper(), this.serviceGuid);
-                    object obj3 = this.DoAccesser("HasSameServiceCode", hashtable2);
-                    flag = Convert.ToBoolean(obj3);
-                    if (flag)
+                    Hashtable param = new Hashtable();
+                    param.Add("subSystemGuid".ToUpper(), this.subSystemGuid);
+                    param.Add("serviceCode".ToUpper(), this.rmtxtServiceCode.Text);
+                    param.Add("serviceGuid".ToUpper(), this.serviceGuid);
+                    hasSameCode = Convert.ToBoolean(this.DoAccesser("HasSameServiceCode", param));
+                    if (hasSameCode)
                     {
                         base.ShowMessage("服务代码重复，请重新输入");
                         this.rmtxtServiceCode.Focus();
@@ -1492,7 +1489,7 @@ namespace ERP.Win.OperationWarning
                     this.rmtxtServiceName.Select();
                     return false;
                 }
-                if (!(this.rmtxtComponentName.Text == string.Empty))
+                if (this.rmtxtComponentName.Text != string.Empty)
                 {
                     return true;
                 }
@@ -1568,8 +1565,8 @@ namespace ERP.Win.OperationWarning
         {
             try
             {
-                int num = this.dsDataBase.Tables["SMSServices"].Rows.Count - 1;
-                DataRow row = this.dsDataBase.Tables["SMSServices"].Rows[num];
+                int lastIndex = this.dsDataBase.Tables["SMSServices"].Rows.Count - 1;
+                DataRow row = this.dsDataBase.Tables["SMSServices"].Rows[lastIndex];
                 row["Name"] = this.rmtxtServiceName.Text;
                 row["ServiceCode"] = this.rmtxtServiceCode.Text;
                 row["ServiceType"] = this.cboInfoType.Text;
@@ -1597,12 +1594,12 @@ namespace ERP.Win.OperationWarning
                     {
                         for (int j = 0; j < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows.Count; j++)
                         {
-                            DataRow row2 = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
+                            DataRow newRow = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
                             for (int k = 0; k < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Columns.Count; k++)
                             {
-                                row2[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
+                                newRow[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
                             }
-                            this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(row2);
+                            this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(newRow);
                         }
                     }
                     else
@@ -1610,22 +1607,22 @@ namespace ERP.Win.OperationWarning
                         // Each copied condition row gets a fresh Guid and is pointed at the new
                         // serviceGuid. Without this, the copied rows would keep the keys and owner
                         // of the source service's rows.
-                        foreach (DataRow row3 in this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Rows)
+                        foreach (DataRow conditionRow in this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Rows)
                         {
-                            row3["Guid"] = Guid.NewGuid();
-                            row3["ServiceGuid"] = this.serviceGuid;
+                            conditionRow["Guid"] = Guid.NewGuid();
+                            conditionRow["ServiceGuid"] = this.serviceGuid;
                         }
                         // Values are copied column by column by index. This relies on both tables
                         // sharing the same column order, which holds because dsDataBaseCopy came
                         // from dsDataBase.Copy().
                         for (int j = 0; j < this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Rows.Count; j++)
                         {
-                            DataRow row2 = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
+                            DataRow newRow = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
                             for (int k = 0; k < this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Columns.Count; k++)
                             {
-                                row2[k] = this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Rows[j][k];
+                                newRow[k] = this.dsDataBaseCopy.Tables["SMSAlarmCondition"].Rows[j][k];
                             }
-                            this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(row2);
+                            this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(newRow);
                         }
                     }
                     // MethCopy already gave the receiver rows new Guids and the new ServiceGuid,
@@ -1636,12 +1633,12 @@ namespace ERP.Win.OperationWarning
                         {
                             continue;
                         }
-                        DataRow row2 = this.dsDataBase.Tables["SMSAccepter"].NewRow();
+                        DataRow newRow = this.dsDataBase.Tables["SMSAccepter"].NewRow();
                         for (int k = 0; k < this.dsDataBaseCopy.Tables["SMSAccepter"].Columns.Count; k++)
                         {
-                            row2[k] = this.dsDataBaseCopy.Tables["SMSAccepter"].Rows[j][k];
+                            newRow[k] = this.dsDataBaseCopy.Tables["SMSAccepter"].Rows[j][k];
                         }
-                        this.dsDataBase.Tables["SMSAccepter"].Rows.Add(row2);
+                        this.dsDataBase.Tables["SMSAccepter"].Rows.Add(newRow);
                     }
                 }
                 // For a new service, conditions exist only if Find was used. If it was not, the
@@ -1651,12 +1648,12 @@ namespace ERP.Win.OperationWarning
                 {
                     for (int j = 0; j < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows.Count; j++)
                     {
-                        DataRow row2 = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
+                        DataRow newRow = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
                         for (int k = 0; k < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Columns.Count; k++)
                         {
-                            row2[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
+                            newRow[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
                         }
-                        this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(row2);
+                        this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(newRow);
                     }
                 }
                 // When the source report was changed during modify, every existing condition row
@@ -1667,18 +1664,18 @@ namespace ERP.Win.OperationWarning
                     // The rows are enumerated through Select(), which leaves out rows already
                     // deleted, because Delete() removes a row that was added and not yet accepted
                     // from the collection itself.
-                    foreach (DataRow row4 in this.dsDataBase.Tables["SMSAlarmCondition"].Select())
+                    foreach (DataRow conditionRow in this.dsDataBase.Tables["SMSAlarmCondition"].Select())
                     {
-                        row4.Delete();
+                        conditionRow.Delete();
                     }
                     for (int j = 0; j < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows.Count; j++)
                     {
-                        DataRow row2 = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
+                        DataRow newRow = this.dsDataBase.Tables["SMSAlarmCondition"].NewRow();
                         for (int k = 0; k < this.dsDataBaseClone.Tables["SMSAlarmCondition"].Columns.Count; k++)
                         {
-                            row2[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
+                            newRow[k] = this.dsDataBaseClone.Tables["SMSAlarmCondition"].Rows[j][k];
                         }
-                        this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(row2);
+                        this.dsDataBase.Tables["SMSAlarmCondition"].Rows.Add(newRow);
                     }
                 }
             }
