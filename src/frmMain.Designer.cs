@@ -31,7 +31,7 @@ namespace ERP.Win.OperationWarning
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMain));
             this.toolStop = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton5 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.tvNoteNoticeService = new System.Windows.Forms.TreeView();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
@@ -68,10 +68,10 @@ namespace ERP.Win.OperationWarning
             this.toolStop.Text = "停用";
             this.toolStop.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             // 
-            // toolStripButton5
+            // toolStripSeparator1
             // 
-            this.toolStripButton5.Name = "toolStripButton5";
-            this.toolStripButton5.Size = new System.Drawing.Size(6, 35);
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 35);
             // 
             // tvNoteNoticeService
             // 
@@ -159,7 +159,7 @@ namespace ERP.Win.OperationWarning
             this.toolModify,
             this.toolStripSeparator2,
             this.toolDelete,
-            this.toolStripButton5,
+            this.toolStripSeparator1,
             this.toolStart,
             this.toolStop,
             this.toolStripSeparator5,
@@ -290,7 +290,7 @@ namespace ERP.Win.OperationWarning
         #endregion
 
         private System.Windows.Forms.ToolStripButton toolStop;
-        private System.Windows.Forms.ToolStripSeparator toolStripButton5;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.TreeView tvNoteNoticeService;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.Panel panel1;

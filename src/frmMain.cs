@@ -151,10 +151,9 @@ namespace ERP.Win.OperationWarning
                 {
                     foreach (DataRow drname in dtSubSystem.Rows)
                     {
-                        TreeNode tvNode3;
-                        tvNode3 = new TreeNode();
-                        tvNode3.Text = drname["Name"].ToString();
-                        tvNoteNoticeService.Nodes[0].Nodes.Add(tvNode3);
+                        TreeNode subSystemNode = new TreeNode();
+                        subSystemNode.Text = drname["Name"].ToString();
+                        tvNoteNoticeService.Nodes[0].Nodes.Add(subSystemNode);
                     }
 
                     tvNoteNoticeService.ExpandAll();
@@ -191,14 +190,12 @@ namespace ERP.Win.OperationWarning
                 // services.
                 if (treeNode.Level != 0)
                 {
-                    string strSubSystem = string.Empty;
-                    strSubSystem = (string)DoAccesser("GetSubSystemGuid", treeNode.Text);
+                    string strSubSystem = (string)DoAccesser("GetSubSystemGuid", treeNode.Text);
 
                     // An empty guid leaves the grid bound to whatever it showed before.
                     if (strSubSystem != string.Empty)
                     {
-                        object dsObject = DoAccesser("DsGetService", strSubSystem);
-                        DataTable dsMain = (DataTable)dsObject;
+                        DataTable dsMain = (DataTable)DoAccesser("DsGetService", strSubSystem);
 
                         // A null table also leaves the previous binding in place.
                         if (dsMain != null)
@@ -312,7 +309,7 @@ namespace ERP.Win.OperationWarning
                             {
                                 // This is reached only with a child node selected and the grid
                                 // focused but empty.
-                                System.Windows.Forms.MessageBox.Show("该子系统下没有可修改的服务信息", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                MessageBox.Show("该子系统下没有可修改的服务信息", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             }
                         }
                     }
@@ -340,7 +337,6 @@ namespace ERP.Win.OperationWarning
                         if (!tvNoteNoticeService.Focused)
                         {
                             string message = string.Empty;
-                            string strCode = string.Empty;
 
                             message = "确定要删除选中的预警服务记录";
 
@@ -350,7 +346,7 @@ namespace ERP.Win.OperationWarning
                                 string strMessage = string.Empty;
                                 // Every selected row is considered, not only the focused one.
                                 int[] rowHandles = this.browerGridMain.SelectedRows();
-                                List<string> Allowed = new List<string>();
+                                List<string> allowed = new List<string>();
                                 string strInfo = string.Empty;
                                 List<string> notAllowed = new List<string>();
                                 foreach (int rowHandle in rowHandles)
@@ -365,7 +361,7 @@ namespace ERP.Win.OperationWarning
                                     if (strInfo == "是")
                                         notAllowed.Add(this.browerGridMain.GetCellText(rowHandle, "服务代码").ToString());
                                     else
-                                        Allowed.Add(this.browerGridMain.GetCellText(rowHandle, 0).ToString());
+                                        allowed.Add(this.browerGridMain.GetCellText(rowHandle, 0).ToString());
                                 }
 
                                 strMessage = string.Empty;
@@ -376,9 +372,9 @@ namespace ERP.Win.OperationWarning
 
                                 Hashtable param = new Hashtable();
                                 // Keys are upper-cased, so the server receives "SERVICELIST" and
-                                // "STATE". Allowed may be empty when every selected row was
+                                // "STATE". allowed may be empty when every selected row was
                                 // enabled, and the call is still made.
-                                param.Add("ServiceList".ToUpper(), Allowed);
+                                param.Add("ServiceList".ToUpper(), allowed);
                                 param.Add("state".ToUpper(), "预警服务");
 
                                 // The skipped-row report is shown only after the delete call
@@ -581,33 +577,33 @@ namespace ERP.Win.OperationWarning
                 // Opens the focused row in read-only "浏览" mode. At least one row must be selected.
                 if (this.browerGridMain.SelectedRows().Length > 0)
                 {
-                    frmNewService frmModify = new frmNewService();
-                    frmModify.Text = "业务预警";
-                    frmModify.FormStatus = "浏览";
-                    frmModify.FacadeURL = this.FacadeURL;
-                    frmModify.LinkType = this.LinkType;
-                    frmModify.ServiceGuid = this.browerGridMain.GetCellText(0).ToString();
-                    frmModify.ServiceCode = this.browerGridMain.GetCellText("服务代码").ToString();
-                    frmModify.ServiceName = this.browerGridMain.GetCellText("服务名称").ToString();
-                    frmModify.ComponentName = this.browerGridMain.GetCellText("发布信息").ToString();
+                    frmNewService frmView = new frmNewService();
+                    frmView.Text = "业务预警";
+                    frmView.FormStatus = "浏览";
+                    frmView.FacadeURL = this.FacadeURL;
+                    frmView.LinkType = this.LinkType;
+                    frmView.ServiceGuid = this.browerGridMain.GetCellText(0).ToString();
+                    frmView.ServiceCode = this.browerGridMain.GetCellText("服务代码").ToString();
+                    frmView.ServiceName = this.browerGridMain.GetCellText("服务名称").ToString();
+                    frmView.ComponentName = this.browerGridMain.GetCellText("发布信息").ToString();
                     // The subsystem guid comes from the selected tree node's text, as in editing.
-                    frmModify.SubSystemGuid = (string)DoAccesser("GetSubSystemGuid", tvNoteNoticeService.SelectedNode.Text);
-                    frmModify.InfoType = this.browerGridMain.GetCellText("信息类型").ToString();
-                    frmModify.ReportTypeGuid = ReportTypeGuid;
-                    frmModify.RightModelGuid = this.rightModelGuid;
+                    frmView.SubSystemGuid = (string)DoAccesser("GetSubSystemGuid", tvNoteNoticeService.SelectedNode.Text);
+                    frmView.InfoType = this.browerGridMain.GetCellText("信息类型").ToString();
+                    frmView.ReportTypeGuid = ReportTypeGuid;
+                    frmView.RightModelGuid = this.rightModelGuid;
 
                     if ((this.browerGridMain.GetCellText("是否启用").ToString() == "是"))
                     {
-                        frmModify.IsStart = true;
+                        frmView.IsStart = true;
                     }
 
                     if ((this.browerGridMain.GetCellText("是否启用").ToString() == "否"))
                     {
-                        frmModify.IsStart = false;
+                        frmView.IsStart = false;
                     }
 
                     // The list is reloaded after the view dialog closes.
-                    frmModify.ShowDialog();
+                    frmView.ShowDialog();
                     MethRefresh();
                 }
             }
@@ -623,8 +619,7 @@ namespace ERP.Win.OperationWarning
             {
                 // An empty rightModelGuid grants every right without asking the server.
                 if (this.rightModelGuid.Length == 0) return true;
-                bool result;
-                result = GetRightValue(this.rightModelGuid, rightText);
+                bool result = GetRightValue(this.rightModelGuid, rightText);
                 if (!result)
                 {
                     this.ShowMessage("对不起，你无此权限!");
